@@ -124,13 +124,13 @@ public class Robot : MonoBehaviour
         {
             checkBoundaryLine(BoundaryPoints[i], BoundaryPoints[i + 1]);
 
-            // Offset along z draws these points behind the robot; the final point gets no offset.
+            // Offset along z draws these points behind the robot.
             bondarylineRenderer.SetPosition(i, BoundaryPoints[i].position + new Vector3(0, 0, 5));
         }
         // Closing edge from the last point back to the first.
         checkBoundaryLine(BoundaryPoints[BoundaryPoints.Count - 1], BoundaryPoints[0]);
 
-        bondarylineRenderer.SetPosition(BoundaryPoints.Count - 1, BoundaryPoints[BoundaryPoints.Count - 1].position);
+        bondarylineRenderer.SetPosition(BoundaryPoints.Count - 1, BoundaryPoints[BoundaryPoints.Count - 1].position + new Vector3(0, 0, 5));
     }
 
     void checkBoundaryLine(Transform p0, Transform p1)
