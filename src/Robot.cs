@@ -182,8 +182,8 @@ public class Robot : MonoBehaviour
     float getHeading(Transform p0, Transform p1)
     {
         float xdif = (p1.position.x - p0.position.x);
-        float denominator = p1.position.y - p0.position.y;
-        float heading = Mathf.Atan2(denominator, xdif);
+        float ydif = p1.position.y - p0.position.y;
+        float heading = Mathf.Atan2(ydif, xdif);
         // Atan2 gives a counterclockwise angle from +x; subtracting from 90 turns it into a
         // compass heading.
         return wrapAround360(90 - heading * Mathf.Rad2Deg);
