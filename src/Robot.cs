@@ -101,7 +101,6 @@ public class Robot : MonoBehaviour
     }
 
     #region Edge of area detection
-    // BEGIN MAKE YOUR ADDITIONS HERE
     public List<Transform> BoundaryPoints;
     LineRenderer bondarylineRenderer;
 
